@@ -1,0 +1,9 @@
+namespace Rennonor.Utilities.HttpResource
+{
+    class DHttpResource
+    {
+        public DHttpResource()
+        { 
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+
+namespace Rennonor.Utilities.HttpResource
+{
+    class HttpResponse
+    {
+        /// <summary>
+        /// Status text.
+        /// </summary>
+        public string HttpStatusText;
+
+        /// <summary>
+        /// Status code.
+        /// </summary>
+        public HttpStatusCode HttpStatusCode;
+
+        /// <summary>
+        /// Http Response Header
+        /// </summary>
+        public WebHeaderCollection  HttpHeader;
+
+        /// <summary>
+        /// Http Response content data
+        /// </summary>
+        public DByteQueue ContentQueue;
+
+        #region ResponseParse
+        public enum HttpResponseParseStep
+        {
+            STATUS = 0,
+            HEADER = 1,
+            CONTENT = 2
+        };
+        private HttpResponseParseStep _responseParseStep;
+        private StringBuilder _responseBuffer;
+        /// <summary>
+        /// Parse response.
+        /// </summary>
+        public void ParseResponse(byte[] data, int offset, int size)
+        {
+            switch (_responseParseStep)
+            {
+                case HttpResponseParseStep.STATUS:
+                    _responseBuffer.Append(Encoding.UTF8.GetString(data, offset, size));
+                    string tempResp_1 = _responseBuffer.ToString();
+                    int idx_1 = tempResp_1.IndexOf("\r\n");
+                    if (idx_1 >= 0)
+                    {
+                        HttpStatusText = tempResp_1.Substring(0, idx_1);
+                        string[] request = HttpStatusText.Split(' ');
+                        int temp = -1;
+                        DUtil.StrToInt(request[1], out temp);
+                        HttpStatusCode = (HttpStatusCode) temp;
+                        _responseBuffer.Remove(0, idx_1 + 2);
+                        _responseParseStep = HttpResponseParseStep.HEADER;
+
+                        tempResp_1 = _responseBuffer.ToString();
+                        if (!string.IsNullOrEmpty(tempResp_1))
+                        {
+                            ParseResponse(data, 0, 0);
+                        }
+                    }
+                    break;
+                case HttpResponseParseStep.HEADER:
+                    _responseBuffer.Append(Encoding.UTF8.GetString(data, offset, size));
+                    string[] tempHeader = _responseBuffer.ToString().Split(new string[] { "\r\n" }, StringSplitOptions.None);
+                    foreach(string item in tempHeader){
+                        if (!string.IsNullOrEmpty(item))
+                        {
+                            string[] headerPair = item.Split(new string[] { ": " }, StringSplitOptions.None);
+                            if (headerPair.Length != 2)
+                            {
+                                throw new Exception("The response HTTP header can not be parsed.");
+                            }
+                            HttpHeader.Set(headerPair[0], headerPair[1]);
+                            _responseBuffer.Remove(0, item.Length + 2);
+                        }
+                        else
+                        {
+                            if (_responseBuffer.ToString().IndexOf("\r\n") == 0)
+                            {
+                                _responseBuffer.Remove(0, 2);
+                            }
+                            if (_responseBuffer.Length > 0)
+                            {
+                                byte[] bodydata = Encoding.UTF8.GetBytes(_responseBuffer.ToString());
+                                ContentQueue.Enqueue(bodydata, 0, bodydata.Length);
+                            }
+                            _responseParseStep = HttpResponseParseStep.CONTENT;
+                            break;
+                        }
+                    }                    
+                    break;
+                case HttpResponseParseStep.CONTENT:
+                default:
+                    ContentQueue.Enqueue(data, 0, size);
+                    break;
+            }
+        }
+        #endregion ResponseParse
+
+        /// <summary>
+        /// Construct
+        /// </summary>
+        public HttpResponse()
+        {
+            _responseBuffer = new StringBuilder();
+            HttpHeader = new WebHeaderCollection();
+            ContentQueue = new DByteQueue();
+            Reset();
+        }
+
+        /// <summary>
+        /// Reset Http Response
+        /// </summary>
+        public void Reset()
+        {
+            _responseParseStep = HttpResponseParseStep.STATUS;
+            _responseBuffer.Clear();
+            HttpStatusCode = 0;
+            HttpHeader.Clear();
+            ContentQueue.Clear();
+        }
+
+        /// <summary>
+        /// Get header value
+        /// </summary>
+        /// <param name="headerName"></param>
+        /// <returns></returns>
+        public string GetHeaderValue(string headerName)
+        {
+            string result = HttpHeader.Get(headerName);
+            if (string.IsNullOrEmpty(result))
+            {
+                return "";
+            }
+            else
+            {
+                return result;
+            }
+        }
+    }
+}
