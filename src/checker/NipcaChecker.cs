@@ -829,7 +829,7 @@ namespace Rennonor.checker {
             ErrorMsgList.Clear();
             result &= this._checkHttpReturnCode((HttpStatusCode)StatusCode);
 
-            if (ContentType == DResponseContentType.text) { result &= this._checkParamsNewLineChar(responseText); }
+            if (ContentType == DHttpContentType.TEXT) { result &= this._checkParamsNewLineChar(responseText); }
             // The three list checks return true when they find problems, hence the negation.
             result &= !this._checkNotSupportParams(cmdParams, responseParams);
             result &= !this._checkUnknownParams(cmdParams, responseParams);

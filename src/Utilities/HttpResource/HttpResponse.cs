@@ -26,7 +26,7 @@ namespace Rennonor.Utilities.HttpResource
         /// <summary>
         /// Http Response content data
         /// </summary>
-        public DByteQueue ContentQueue;
+        public DDataQueue ContentQueue;
 
         #region ResponseParse
         public enum HttpResponseParseStep
@@ -110,7 +110,7 @@ namespace Rennonor.Utilities.HttpResource
         {
             _responseBuffer = new StringBuilder();
             HttpHeader = new WebHeaderCollection();
-            ContentQueue = new DByteQueue();
+            ContentQueue = new DDataQueue();
             Reset();
         }
 
