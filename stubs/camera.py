@@ -39,7 +39,7 @@ class Camera:
             self.users[name] = (password, group)
         self.name = "%s camera" % args.model
         self.method = "1"
-        self.clock_offset = timedelta(0)
+        self.clock_offset = timedelta(days=-400) if args.stuck_clock else timedelta(0)
         self.sessions = {}  # cookie -> {user, challenge, public_key, open}
         self.lock = threading.Lock()
 
@@ -48,6 +48,8 @@ class Camera:
         return datetime.now() + self.clock_offset
 
     def set_datetime(self, params):
+        if self.args.stuck_clock:
+            return
         method = params.get("method", self.method)
         if method == "2" and "date" in params and "time" in params:
             wanted = datetime.strptime(params["date"] + " " + params["time"], "%Y-%m-%d %H:%M:%S")
@@ -202,6 +204,7 @@ def main():
     parser.add_argument("--tls", action="store_true", help="serve HTTPS with a self-signed certificate")
     parser.add_argument("--session-auth", action="store_true", help="session authentication instead of Basic")
     parser.add_argument("--user", action="append", metavar="NAME:PASSWORD:GROUP")
+    parser.add_argument("--stuck-clock", action="store_true", help="a clock 400 days behind that cannot be set")
     parser.add_argument("--model", default="CAM-100")
     parser.add_argument("--nipca", default="1.9.7")
     camera = Camera(parser.parse_args())

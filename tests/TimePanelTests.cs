@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Net;
+using System.Windows.Forms;
+using Rennonor.panel;
+using Rennonor.Utilities;
+using Xunit;
+
+namespace Rennonor.Tests
+{
+    public class TimePanelTests
+    {
+        private static string CameraClock(CameraStandIn camera, string query = "")
+        {
+            using (WebClient client = new WebClient())
+            {
+                client.Credentials = new NetworkCredential("admin", "secret");
+                return client.DownloadString($"http://127.0.0.1:{camera.Port}/config/datetime.cgi{query}");
+            }
+        }
+
+        private static PanelControl OpenPanel(FormMain main, CameraStandIn camera)
+        {
+            ConnectTests.Settings(true, true, false);
+            Assert.Empty(ConnectTests.Connect(main, camera.Port));
+            PanelControl panel = ConnectTests.DockedPanel(main);
+            RichTextBox log = Ui.Get<RichTextBox>(main, "rtb_manualLog");
+            Assert.True(Ui.Pump(() => log.Text.Contains("End read parameters.")), log.Text);
+            return panel;
+        }
+
+        [Fact]
+        public void OpeningThePanelShowsTheCameraClock()
+        {
+            using (CameraStandIn camera = new CameraStandIn())
+            using (FormMain main = new FormMain())
+            {
+                CameraClock(camera, "?method=2&date=2020-01-02&time=03:04:05");
+                PanelControl panel = OpenPanel(main, camera);
+                string log = Ui.Get<RichTextBox>(main, "rtb_manualLog").Text;
+                Assert.Contains("GET /config/datetime.cgi", log);
+                Assert.Contains("date=2020-01-02", log);
+                Assert.Equal("2020-01-02", Ui.Get<DateTimePicker>(panel, "dateTimePicker_date").Text);
+                Assert.StartsWith("03:04:", Ui.Get<DateTimePicker>(panel, "dateTimePicker_time").Text);
+                Label systemTime = Ui.Get<Label>(panel, "time_txt");
+                string shown = systemTime.Text;
+                Assert.StartsWith("System Time: ", shown);
+                Assert.True(Ui.Pump(() => systemTime.Text != shown, 3000));
+            }
+        }
+
+        [Fact]
+        public void SyncSetsTheCameraToThePcTime()
+        {
+            using (CameraStandIn camera = new CameraStandIn())
+            using (FormMain main = new FormMain())
+            {
+                CameraClock(camera, "?method=2&date=2020-01-02&time=03:04:05");
+                PanelControl panel = OpenPanel(main, camera);
+                List<string> messages;
+                using (Ui.MessageBoxes boxes = new Ui.MessageBoxes())
+                {
+                    Ui.Click(panel, "sync_btn");
+                    messages = boxes.Texts;
+                }
+                Assert.Equal(new[] { "Success." }, messages);
+                Assert.Contains("[PASS]", Ui.Get<RichTextBox>(main, "rtb_manualStatus").Text);
+                NameValueCollection clock = DUtil.ParseNameValue(CameraClock(camera));
+                Assert.Equal("2", clock["method"]);
+                Assert.InRange((DateTime.Now - DateTime.Parse(clock["date"] + " " + clock["time"])).TotalSeconds, -2, 5);
+            }
+        }
+    
+        [Fact]
+        public void SyncFallsBackToMethodZeroAndReportsFail()
+        {
+            using (CameraStandIn camera = new CameraStandIn("--stuck-clock"))
+            using (FormMain main = new FormMain())
+            {
+                PanelControl panel = OpenPanel(main, camera);
+                using (Ui.MessageBoxes boxes = new Ui.MessageBoxes())
+                {
+                    Ui.Click(panel, "sync_btn");
+                    Assert.Equal(new[] { "Fail." }, boxes.Texts);
+                }
+                Assert.Contains("method=0", Ui.Get<RichTextBox>(main, "rtb_manualLog").Text);
+            }
+        }
+    }
+}
