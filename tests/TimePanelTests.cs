@@ -11,6 +11,11 @@ namespace Rennonor.Tests
 {
     public class TimePanelTests
     {
+        public TimePanelTests()
+        {
+            ConnectTests.Settings(true, true, false);
+        }
+
         private static string CameraClock(CameraStandIn camera, string query = "")
         {
             using (WebClient client = new WebClient())
@@ -22,7 +27,6 @@ namespace Rennonor.Tests
 
         private static PanelControl OpenPanel(FormMain main, CameraStandIn camera)
         {
-            ConnectTests.Settings(true, true, false);
             Assert.Empty(ConnectTests.Connect(main, camera.Port));
             PanelControl panel = ConnectTests.DockedPanel(main);
             RichTextBox log = Ui.Get<RichTextBox>(main, "rtb_manualLog");
