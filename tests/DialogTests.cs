@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Specialized;
 using System.IO;
 using System.Windows.Forms;
-using Rennonor.panel;
-using Rennonor.Utilities;
 using Xunit;
 
 namespace Rennonor.Tests
@@ -103,39 +100,6 @@ namespace Rennonor.Tests
             }
             Assert.Equal("Rennonor", product);
             Assert.Contains(Application.ProductVersion, version);
-        }
-
-        private static NameValueCollection EditRequest(Action<FormEditRequest> action)
-        {
-            DDeviceInfo deviceInfo = new DDeviceInfo { NipcaVersion = "1.9.7" };
-            using (PanelControl panel = new PanelControl(deviceInfo, null, null, "Edit", "3.1.6"))
-            {
-                NameValueCollection request = new NameValueCollection { { "method", "2" }, { "date", "2026-12-14" } };
-                Ui.WhenShown(action);
-                return (NameValueCollection)Ui.Call(panel, "EditRequestBeforeSend", Ui.Get<Button>(panel, "bt_Edit"), request);
-            }
-        }
-
-        [Fact]
-        public void EditRequestOkTakesTheEditedPairsAndCancelKeepsTheRequest()
-        {
-            NameValueCollection edited = EditRequest(f =>
-            {
-                TextBox box = Ui.Get<TextBox>(f, "textBox_request");
-                Assert.Equal("method=2\r\ndate=2026-12-14", box.Text.TrimEnd());
-                box.Text = "method=0\r\ntime=10:00:00";
-                Ui.Click(f, "bt_ok");
-            });
-            Assert.Equal(new[] { "method", "time" }, edited.AllKeys);
-            Assert.Equal("0", edited["method"]);
-
-            NameValueCollection kept = EditRequest(f =>
-            {
-                Ui.Get<TextBox>(f, "textBox_request").Text = "method=1";
-                Ui.Click(f, "bt_cancel");
-            });
-            Assert.Equal("2", kept["method"]);
-            Assert.Equal("2026-12-14", kept["date"]);
         }
     }
 }

@@ -91,5 +91,36 @@ namespace Rennonor.Tests
                 Assert.Contains("method=0", Ui.Get<RichTextBox>(main, "rtb_manualLog").Text);
             }
         }
+    
+        [Fact]
+        public void EditRequestOkSendsTheEditedPairsAndCancelTheOriginal()
+        {
+            using (CameraStandIn camera = new CameraStandIn())
+            using (FormMain main = new FormMain())
+            {
+                PanelControl panel = OpenPanel(main, camera);
+                Button edit = Ui.Get<Button>(panel, "bt_Edit");
+                string shown = null;
+                Ui.WhenShown<FormEditRequest>(f =>
+                {
+                    TextBox box = Ui.Get<TextBox>(f, "textBox_request");
+                    shown = box.Text;
+                    box.Text = "method=2\r\ndate=2020-01-02\r\ntime=03:04:05";
+                    Ui.Click(f, "bt_ok");
+                });
+                Ui.Call(edit, "OnClick", EventArgs.Empty);
+                Assert.Matches(@"^date=\d{4}-\d\d-\d\d\r\ntime=\d\d:\d\d:\d\d\r\nmethod=1\r\n$", shown);
+                Assert.Contains("date=2020-01-02", CameraClock(camera));
+
+                Ui.WhenShown<FormEditRequest>(f =>
+                {
+                    Ui.Get<TextBox>(f, "textBox_request").Text = "method=1";
+                    Ui.Click(f, "bt_cancel");
+                });
+                Ui.Call(edit, "OnClick", EventArgs.Empty);
+                Assert.Matches(@"GET /config/datetime\.cgi\?date=2020-01-02&time=03%3A04%3A\d\d&method=2 ", camera.Log);
+                Assert.Contains("date=2020-01-02", CameraClock(camera));
+            }
+        }
     }
 }
