@@ -37,7 +37,7 @@ namespace Rennonor
             NameValueCollection config = new NameValueCollection();
             if (File.Exists(_getConfigFilePath()))
             {
-                config = DUtil.ParseNameValue(File.ReadAllText(_getConfigFilePath(), Encoding.UTF8));
+                config = DUtil.ParseNameValue(File.ReadAllText(_getConfigFilePath()));
             }
             Host = config.Get("Host") ?? "192.168.0.100";
             Port = config.Get("Port") ?? "80";
@@ -58,7 +58,7 @@ namespace Rennonor
             config.Append("HttpAuthBasic=" + (HttpAuthBasic ? "yes" : "no") + "\r\n");
             config.Append("HttpAuthDigest=" + (HttpAuthDigest ? "yes" : "no") + "\r\n");
             config.Append("HttpAuthDcs=" + (HttpAuthDcs ? "yes" : "no") + "\r\n");
-            File.WriteAllText(_getConfigFilePath(), config.ToString(), Encoding.UTF8);
+            File.WriteAllText(_getConfigFilePath(), config.ToString());
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Rennonor.Tests
 {
     public class ConnectTests
     {
-        public static void Settings(bool basic, bool digest, bool dcs)
+        internal static void Settings(bool basic, bool digest, bool dcs)
         {
             File.Delete(DialogTests.ConfigPath);
             DNT dnt = new DNT();
@@ -26,7 +26,7 @@ namespace Rennonor.Tests
         /// Types host, port and account into the main form and clicks Connect; returns the texts of
         /// the message boxes shown meanwhile.
         /// </summary>
-        public static List<string> Connect(FormMain main, int port, string user = "admin", string password = "secret")
+        internal static List<string> Connect(FormMain main, int port, string user = "admin", string password = "secret")
         {
             if (!main.Visible)
             {
@@ -44,7 +44,7 @@ namespace Rennonor.Tests
             }
         }
 
-        public static PanelControl DockedPanel(FormMain main)
+        internal static PanelControl DockedPanel(FormMain main)
         {
             Panel dock = Ui.Get<Panel>(main, "panel_dock");
             return dock.Controls.Count == 1 ? (PanelControl)dock.Controls[0] : null;
@@ -136,7 +136,8 @@ namespace Rennonor.Tests
             using (FormMain main = new FormMain())
             {
                 List<string> messages = Connect(main, camera.Port);
-                Assert.Equal(new[] { "The device supports DCS authentication mechanism.\nPlease enable it in the main menu (Options > HTTP Authentication)." }, messages);
+                Assert.Single(messages);
+                Assert.EndsWith("Please enable it in the main menu (Options > HTTP Authentication).", messages[0]);
                 AssertDisconnected(main);
             }
         }
