@@ -37,7 +37,7 @@ namespace Rennonor.Utilities
         {
             get
             {
-                if (_nipcaCommandVersion == null || !string.Equals(_nipcaCommandVersion, NipcaVersion ?? ""))
+                if (!string.Equals(_nipcaCommandVersion, NipcaVersion ?? ""))
                 {
                     nipca_command command = new nipca_command();
                     _nipcaCommand = command.open(NipcaVersion) ? command : null;
