@@ -79,7 +79,7 @@ namespace Rennonor.Tests
                 });
                 Ui.Get<ToolStripMenuItem>(main, "readmeToolStripMenuItem").PerformClick();
             }
-            string shipped = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../src/Readme.txt"));
+            string shipped = File.ReadAllText(Path.Combine(CameraStandIn.Root, "src/Readme.txt"));
             Assert.Equal(shipped, text);
         }
 
