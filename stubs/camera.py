@@ -20,6 +20,7 @@ import tempfile
 import threading
 import time
 import urllib.parse
+import urllib.request
 from datetime import datetime, timedelta
 
 DISCOVERY_PORT = 0xF600
@@ -41,6 +42,7 @@ class Camera:
         self.method = "1"
         self.clock_offset = timedelta(days=-400) if args.stuck_clock else timedelta(0)
         self.sessions = {}  # cookie -> {user, challenge, public_key, open}
+        self.nonces = set()  # Digest nonces handed out
         self.lock = threading.Lock()
 
     # clock -------------------------------------------------------------------------------------
@@ -149,6 +151,30 @@ class Handler(http.server.BaseHTTPRequestHandler):
             return None
         return name if self.camera.users.get(name, (None,))[0] == password else None
 
+    def digest_user(self):
+        value = self.headers.get("Authorization", "")
+        if not value.startswith("Digest "):
+            return None
+        try:
+            fields = urllib.request.parse_keqv_list(urllib.request.parse_http_list(value[7:]))
+        except ValueError:
+            return None
+        name = fields.get("username")
+        if (name not in self.camera.users or fields.get("nonce") not in self.camera.nonces
+                or fields.get("uri") != self.path or fields.get("qop") != "auth"):
+            return None
+        ha1 = md5("%s:camera:%s" % (name, self.camera.users[name][0]))
+        ha2 = md5("%s:%s" % (self.command, fields["uri"]))
+        expected = md5(":".join([ha1, fields["nonce"], fields.get("nc", ""), fields.get("cnonce", ""), "auth", ha2]))
+        return name if fields.get("response") == expected else None
+
+    def challenge(self):
+        if not self.camera.args.digest:
+            return 'Basic realm="camera"'
+        nonce = secrets.token_hex(16)
+        self.camera.nonces.add(nonce)
+        return 'Digest realm="camera", nonce="%s", qop="auth", algorithm=MD5' % nonce
+
     def do_GET(self):
         camera = self.camera
         url = urllib.parse.urlsplit(self.path)
@@ -174,9 +200,9 @@ class Handler(http.server.BaseHTTPRequestHandler):
                 if user is None:
                     return self.reply(200, [("ResultCode", "unauthorized")])
             else:
-                user = self.basic_user()
+                user = self.digest_user() if camera.args.digest else self.basic_user()
                 if user is None:
-                    return self.reply(401, headers=[("WWW-Authenticate", 'Basic realm="camera"')])
+                    return self.reply(401, headers=[("WWW-Authenticate", self.challenge())])
             if url.path == "/users/verify.cgi":
                 return self.reply(200, [("name", user), ("group", camera.users[user][1])])
             camera.set_datetime(params)
@@ -203,6 +229,7 @@ def main():
     parser.add_argument("--port", type=int, default=8080)
     parser.add_argument("--tls", action="store_true", help="serve HTTPS with a self-signed certificate")
     parser.add_argument("--session-auth", action="store_true", help="session authentication instead of Basic")
+    parser.add_argument("--digest", action="store_true", help="HTTP Digest instead of Basic")
     parser.add_argument("--user", action="append", metavar="NAME:PASSWORD:GROUP")
     parser.add_argument("--stuck-clock", action="store_true", help="a clock 400 days behind that cannot be set")
     parser.add_argument("--model", default="CAM-100")

@@ -143,6 +143,19 @@ namespace Rennonor.Tests
         }
 
         [Fact]
+        public void DigestConnectsToADigestCamera()
+        {
+            Settings(false, true, false);
+            using (CameraStandIn camera = new CameraStandIn("--digest"))
+            using (FormMain main = new FormMain())
+            {
+                Assert.Empty(Connect(main, camera.Port));
+                Assert.Equal("CAM-100", Ui.Get<TextBox>(main, "textBox_model").Text);
+                Assert.NotNull(DockedPanel(main));
+            }
+        }
+
+        [Fact]
         public void HttpsConnectsOnPort443()
         {
             Settings(true, true, false);
