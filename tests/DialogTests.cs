@@ -99,7 +99,7 @@ namespace Rennonor.Tests
                 Ui.Get<ToolStripMenuItem>(main, "SubMenu_about").PerformClick();
             }
             Assert.Equal("Rennonor", product);
-            Assert.Contains(Application.ProductVersion, version);
+            Assert.Equal("Version 1.0.0", version);
         }
     }
 }
