@@ -156,7 +156,7 @@ namespace Rennonor.Tests
         }
 
         [Fact]
-        public void HttpsConnectsOnPort443()
+        public void HttpsConnectsOnPort443AndKeepsAnotherHttpsPort()
         {
             Settings(true, true, false);
             using (CameraStandIn camera = new CameraStandIn("--tls", 443))
@@ -171,6 +171,12 @@ namespace Rennonor.Tests
                 Assert.Contains("GET /users/verify.cgi", camera.Log);
                 scheme.SelectedIndex = 0;
                 Assert.Equal("80", Ui.Get<TextBox>(main, "textBox_port").Text);
+            }
+            using (CameraStandIn camera = new CameraStandIn("--tls", 8446))
+            using (FormMain main = new FormMain())
+            {
+                Assert.Empty(Connect(main, 8446));
+                Assert.Equal("CAM-100", Ui.Get<TextBox>(main, "textBox_model").Text);
             }
         }
 

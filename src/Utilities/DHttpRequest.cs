@@ -52,7 +52,10 @@ namespace Rennonor.Utilities
             {
                 var builder = new UriBuilder(url);
                 builder.Scheme = Uri.UriSchemeHttps;
-                builder.Port = -1;
+                if (deviceInfo.Port == "443")
+                {
+                    builder.Port = -1;
+                }
                 url = builder.ToString();
             }
 
@@ -109,7 +112,20 @@ namespace Rennonor.Utilities
                 _webRequest.Credentials = credCache;
             }
 
-            _sendReqContent(_url.QueryPart() + "\r\n");
+            try
+            {
+                _sendReqContent(_url.QueryPart() + "\r\n");
+            }
+            catch (WebException WebEx)
+            {
+                _lastErrorMsg = WebEx.Message;
+                return (int)WebEx.Status;
+            }
+            catch (Exception ex)
+            {
+                _lastErrorMsg = ex.Message;
+                return (int)WebExceptionStatus.UnknownError;
+            }
             return _connect();
         }
 
@@ -211,6 +227,7 @@ namespace Rennonor.Utilities
             catch (WebException WebEx)
             {
                 _lastErrorMsg = WebEx.Message;
+                actual = -1;
             }
 
             return actual;
@@ -223,14 +240,20 @@ namespace Rennonor.Utilities
                 byte[] btPost = Encoding.UTF8.GetBytes(query);
 
                 _webRequest.ContentLength = btPost.Length;
-                Stream stPost = _webRequest.GetRequestStream();
-                stPost.Write(btPost, 0, btPost.Length);
-                stPost.Close();
+                using (Stream stPost = _webRequest.GetRequestStream())
+                {
+                    stPost.Write(btPost, 0, btPost.Length);
+                }
             }
         }
 
         public WebHeaderCollection getHeaders()
         {
+            if (_webResponse == null)
+            {
+                return new WebHeaderCollection();
+            }
+
             return _webResponse.Headers;
         }
 
@@ -251,7 +274,7 @@ namespace Rennonor.Utilities
 
         public string getHeaderString()
         {
-            if (_webResponse.Headers == null || _webResponse.Headers.Count <= 0)
+            if (_webResponse == null || _webResponse.Headers == null || _webResponse.Headers.Count <= 0)
             {
                 return "";
             }

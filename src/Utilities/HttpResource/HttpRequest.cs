@@ -12,6 +12,7 @@ namespace Rennonor.Utilities.HttpResource
         public string HttpRequestUrl;
         public WebHeaderCollection HttpHeader;
         public string HttpPostContent;
+        private byte[] _postData;
         private string _uri;
         private string _method;
 
@@ -34,6 +35,7 @@ namespace Rennonor.Utilities.HttpResource
             HttpRequestUrl = "";
             HttpHeader.Clear();
             HttpPostContent = "";
+            _postData = null;
         }
 
         /// <summary>
@@ -118,6 +120,10 @@ namespace Rennonor.Utilities.HttpResource
             {
                 AddHeader("Content-Length", length.ToString());
             }
+            else
+            {
+                DelHeader("Content-Length");
+            }
         }
         /// <summary>
         /// Set autentication header
@@ -143,15 +149,15 @@ namespace Rennonor.Utilities.HttpResource
                 {
                     if (item.IndexOf("realm=") >= 0)
                     {
-                        realm = item.Split('=')[1].Replace("\"", "");
+                        realm = item.Split(new char[] { '=' }, 2)[1].Replace("\"", "");
                     }
                     if (item.IndexOf("nonce=") >= 0)
                     {
-                        nonce = item.Split('=')[1].Replace("\"", "");
+                        nonce = item.Split(new char[] { '=' }, 2)[1].Replace("\"", "");
                     }
                     if (item.IndexOf("qop=") >= 0)
                     {
-                        qop = item.Split('=')[1].Replace("\"", "");
+                        qop = item.Split(new char[] { '=' }, 2)[1].Replace("\"", "");
                     }
 
                 }
@@ -169,7 +175,11 @@ namespace Rennonor.Utilities.HttpResource
                     response = DCryptography.md5(String.Format("{0}:{1}:{2}:{3}:{4}:{5}", auth_re, nonce, nc, cnonce, qop, DCryptography.md5(String.Format("{0}:{1}", _method, _uri))));
                 }
 
-                response = String.Format("Digest username=\"{0}\",realm=\"{1}\",nonce=\"{2}\",uri=\"{3}\",cnonce=\"{4}\",nc=\"{5}\",response=\"{6}\",response=\"{6}\",qop=\"{7}\"", user, realm, nonce, _uri, cnonce, nc, response, qop);
+                response = String.Format("Digest username=\"{0}\",realm=\"{1}\",nonce=\"{2}\",uri=\"{3}\",response=\"{4}\"", user, realm, nonce, _uri, response);
+                if (!string.IsNullOrEmpty(qop))
+                {
+                    response += String.Format(",cnonce=\"{0}\",nc={1},qop={2}", cnonce, nc, qop);
+                }
                 AddHeader("Authorization", response);
             }
         }
@@ -179,9 +189,10 @@ namespace Rennonor.Utilities.HttpResource
         /// <param name="content"></param>
         public void SetPostContent(string content)
         {
+            _postData = null;
             if (!string.IsNullOrEmpty(content))
             {
-                HttpPostContent = content + "\r\n\r\n";
+                HttpPostContent = content;
                 SetContentLength(Encoding.UTF8.GetByteCount(HttpPostContent));
             }
             else
@@ -199,11 +210,13 @@ namespace Rennonor.Utilities.HttpResource
             if (data != null && data.Length > 0)
             {
                 HttpPostContent = Encoding.UTF8.GetString(data);
+                _postData = data;
                 SetContentLength(data.Length);
             }
             else
             {
                 HttpPostContent = "";
+                _postData = null;
                 SetContentLength(0);
             }
         }
@@ -222,6 +235,11 @@ namespace Rennonor.Utilities.HttpResource
                 builder.Append(key + ": " + value + "\r\n");
             }
             builder.Append("\r\n");
+            if (_postData != null)
+            {
+                // Byte content goes out as it was given.
+                return Encoding.UTF8.GetBytes(builder.ToString()).Concat(_postData).ToArray();
+            }
             if (!string.IsNullOrEmpty(HttpPostContent))
             {
                 builder.Append(HttpPostContent);

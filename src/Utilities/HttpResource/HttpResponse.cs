@@ -38,6 +38,11 @@ namespace Rennonor.Utilities.HttpResource
         private HttpResponseParseStep _responseParseStep;
         private StringBuilder _responseBuffer;
         /// <summary>
+        /// One char per byte, so a body that arrives with the headers, or a character split
+        /// across two reads, leaves the buffer unchanged.
+        /// </summary>
+        private static readonly Encoding _bufferEncoding = Encoding.GetEncoding("ISO-8859-1");
+        /// <summary>
         /// Parse response.
         /// </summary>
         public void ParseResponse(byte[] data, int offset, int size)
@@ -45,7 +50,7 @@ namespace Rennonor.Utilities.HttpResource
             switch (_responseParseStep)
             {
                 case HttpResponseParseStep.STATUS:
-                    _responseBuffer.Append(Encoding.UTF8.GetString(data, offset, size));
+                    _responseBuffer.Append(_bufferEncoding.GetString(data, offset, size));
                     string tempResp_1 = _responseBuffer.ToString();
                     int idx_1 = tempResp_1.IndexOf("\r\n");
                     if (idx_1 >= 0)
@@ -66,9 +71,10 @@ namespace Rennonor.Utilities.HttpResource
                     }
                     break;
                 case HttpResponseParseStep.HEADER:
-                    _responseBuffer.Append(Encoding.UTF8.GetString(data, offset, size));
+                    _responseBuffer.Append(_bufferEncoding.GetString(data, offset, size));
                     string[] tempHeader = _responseBuffer.ToString().Split(new string[] { "\r\n" }, StringSplitOptions.None);
-                    foreach(string item in tempHeader){
+                    // The last element has no line break yet, so it waits for the next read.
+                    foreach(string item in tempHeader.Take(tempHeader.Length - 1)){
                         if (!string.IsNullOrEmpty(item))
                         {
                             string[] headerPair = item.Split(new string[] { ": " }, StringSplitOptions.None);
@@ -87,7 +93,7 @@ namespace Rennonor.Utilities.HttpResource
                             }
                             if (_responseBuffer.Length > 0)
                             {
-                                byte[] bodydata = Encoding.UTF8.GetBytes(_responseBuffer.ToString());
+                                byte[] bodydata = _bufferEncoding.GetBytes(_responseBuffer.ToString());
                                 ContentQueue.Enqueue(bodydata, 0, bodydata.Length);
                             }
                             _responseParseStep = HttpResponseParseStep.CONTENT;
@@ -97,7 +103,7 @@ namespace Rennonor.Utilities.HttpResource
                     break;
                 case HttpResponseParseStep.CONTENT:
                 default:
-                    ContentQueue.Enqueue(data, 0, size);
+                    ContentQueue.Enqueue(data, offset, size);
                     break;
             }
         }
