@@ -93,6 +93,26 @@ namespace Rennonor.Tests
         }
 
         [Fact]
+        public void APacketReadsBackAsItWasWritten()
+        {
+            DDiscoveryPacket sent = new DDiscoveryPacket
+            {
+                hid = 0xFDFD, hopCode = (ushort)OPCODE.DISCOVERY, hmac = new byte[6], hip = new byte[4], hpVer = (ushort)PVER.V1, htimestamp = new byte[8],
+                brandName = "Brand", productName = "Camera", modelName = "CAM-300", version = "1.00", productType = 7, productHwSpec = 9,
+                mac = new byte[] { 2, 0, 0x7F, 0, 0, 1 }, cameraName = "Door", ip = new byte[] { 192, 168, 0, 20 }, webPort = 8080,
+                reserved = 1, specifyDNS = 2, netMask = new byte[] { 255, 255, 255, 0 }, gateway = new byte[] { 192, 168, 0, 1 },
+                primaryDNS = new byte[] { 192, 168, 0, 2 }, secondaryDNS = new byte[] { 192, 168, 0, 3 }, dhcp = 1,
+                dateTime = "2026-12-14 10:00", timeZone = 0x1234, dst = 1,
+            };
+            byte[] data = sent.getDataStream();
+            Assert.Equal(DLandapPacket.HeaderLen_V1 + 312, data.Length);
+            DDiscoveryPacket read = new DDiscoveryPacket(data);
+            Assert.Equal(new object[] { "CAM-300", "Door", "192.168.0.20", 8080, (byte)2, "255.255.255.0", "192.168.0.1", "192.168.0.3", (byte)1, "2026-12-14 10:00", (ushort)0x1234, (byte)1 },
+                new object[] { read.modelName, read.cameraName, DUtil.BytesToIP(read.ip), (int)read.webPort, read.specifyDNS, DUtil.BytesToIP(read.netMask), DUtil.BytesToIP(read.gateway),
+                    DUtil.BytesToIP(read.secondaryDNS), read.dhcp, read.dateTime, read.timeZone, read.dst });
+        }
+
+        [Fact]
         public void RepliesAreParsedAndFilteredByOpCodeAndVersion()
         {
             byte[] v1, v3;

@@ -26,6 +26,17 @@ namespace Rennonor.Tests
         }
 
         [Fact]
+        public void HexAndRangeHelpersTakeAnOffsetAndOddInput()
+        {
+            Assert.Equal("0203", DUtil.BytesToHexs(new byte[] { 1, 2, 3 }, 1, 2, false));
+            Assert.Equal(new byte[] { 0xAB, 0x01 }, DUtil.HexsToBytes("ab01"));
+            Assert.Null(DUtil.HexsToBytes("ab0"));
+            Assert.False(DUtil.IsValidHex("ab0"));
+            Assert.Equal(new[] { "1", "2", "3" }, DUtil.ParseRangeAndEnum("3...1"));
+            Assert.Empty(DUtil.ParseRangeAndEnum("1..."));
+        }
+
+        [Fact]
         public void CryptographyGivesKnownValues()
         {
             Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", DCryptography.md5(""));

@@ -139,13 +139,13 @@ namespace Rennonor.Utilities
 
             combine.AddRange(this.ip);
             combine.AddRange(BitConverter.GetBytes(this.webPort));
-            combine.AddRange(BitConverter.GetBytes((short)this.reserved));
-            combine.AddRange(BitConverter.GetBytes((short)this.specifyDNS));
+            combine.Add(this.reserved);
+            combine.Add(this.specifyDNS);
             combine.AddRange(this.netMask);
             combine.AddRange(this.gateway);
             combine.AddRange(this.primaryDNS);
             combine.AddRange(this.secondaryDNS);
-            combine.AddRange(BitConverter.GetBytes((short)this.dhcp));
+            combine.Add(this.dhcp);
 
 
             Array.Clear(ba16, 0, ba16.Length);
@@ -153,7 +153,7 @@ namespace Rennonor.Utilities
             combine.AddRange(ba16);
 
             combine.AddRange(BitConverter.GetBytes(timeZone));
-            combine.AddRange(BitConverter.GetBytes((short)dst));
+            combine.Add(dst);
 
             return combine.ToArray();
         }

@@ -50,6 +50,8 @@ namespace Rennonor.Utilities
 
         private bool _OpenFile()
         {
+            // A file left open by a write that threw is closed before the next one opens.
+            _CloseFile();
             try
             {
                 _fileCounter++;

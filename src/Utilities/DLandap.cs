@@ -19,6 +19,7 @@ namespace Rennonor.Utilities
 
         public void start(int remotePort, OPCODE command, byte[] data)
         {
+            stop();
             _command = command;
             int index = 0;
 

@@ -10,11 +10,13 @@ namespace Rennonor.utilities {
             string data = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
             byte[] bytes = Encoding.ASCII.GetBytes(data);
 
-            Ping ping = new Ping();
-            PingReply reply = ping.Send(ipaddress, timeout, bytes, op);
+            // timeout is in seconds; Ping.Send takes milliseconds.
+            using (Ping ping = new Ping()) {
+                PingReply reply = ping.Send(ipaddress, timeout * 1000, bytes, op);
 
-            if (reply.Status == IPStatus.Success) {
-                return true;
+                if (reply.Status == IPStatus.Success) {
+                    return true;
+                }
             }
             return false;
         }

@@ -63,7 +63,10 @@ namespace Rennonor.Utilities
                     {
                         count++;
                         if (count >= 10)
+                        {
+                            s.Close();
                             return null;
+                        }
                         continue;
                     }
                     break;

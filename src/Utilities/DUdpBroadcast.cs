@@ -73,6 +73,8 @@ namespace Rennonor.Utilities
             catch (Exception e)
             {
                 String msg = String.Format("UDP Client Start Error: {0}", e.Message);
+                if (_clientSocket != null)
+                    _clientSocket.Close();
 
                 if (_udpBroadcastDelegate != null)
                     _udpBroadcastDelegate.OnUdpError(msg);

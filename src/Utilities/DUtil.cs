@@ -172,7 +172,7 @@ namespace Rennonor.Utilities
                 }
                 int value = v1;
                 int index = 0;
-                while (value <= v2)
+                while (value <= v2 && index < count)
                 {
                     resultArray[index] = value.ToString();
                     value++;
@@ -252,9 +252,9 @@ namespace Rennonor.Utilities
         {
             for (int idx = 0; idx < Hex.Length; idx += 2)
             {
-                string part = Hex.Substring(idx, 2);
                 try
                 {
+                    string part = Hex.Substring(idx, 2);
                     byte.Parse(part, System.Globalization.NumberStyles.HexNumber);
                 }
                 catch
@@ -309,11 +309,11 @@ namespace Rennonor.Utilities
             {
                 if (blank)
                 {
-                    sb.AppendFormat("{0:x2} ", bytes[i]);
+                    sb.AppendFormat("{0:x2} ", bytes[start + i]);
                 }
                 else
                 {
-                    sb.AppendFormat("{0:x2}", bytes[i]);
+                    sb.AppendFormat("{0:x2}", bytes[start + i]);
                 }
             }
             return sb.ToString();
@@ -346,7 +346,7 @@ namespace Rennonor.Utilities
             int j = 0;
             while (idx < hexs.Length)
             {
-                string formatPair = hexs.Substring(idx, 2);
+                string formatPair = hexs.Substring(idx, Math.Min(2, hexs.Length - idx));
                 if (!IsValidHex(formatPair))
                 {
                     return null;
@@ -412,9 +412,12 @@ namespace Rennonor.Utilities
         {
             try
             {
-                if(!Image.FromStream(new MemoryStream(data)).RawFormat.Equals(ImageFormat.Jpeg))
+                using (Image image = Image.FromStream(new MemoryStream(data)))
                 {
-                    return false;
+                    if (!image.RawFormat.Equals(ImageFormat.Jpeg))
+                    {
+                        return false;
+                    }
                 }
             }
             catch (Exception)
@@ -426,6 +429,11 @@ namespace Rennonor.Utilities
         #endregion
 
         #region Random
+        /// <summary>
+        /// One generator for every call, so calls close together do not repeat a seed.
+        /// </summary>
+        private static readonly Random _random = new Random();
+
         /// <summary>
         /// 產生英數字亂數token
         /// </summary>
@@ -456,7 +464,7 @@ namespace Rennonor.Utilities
         /// <returns></returns>
         public static int GetRandomValue(int maxValue)
         {                       
-            return new Random((int)DateTime.Now.Ticks).Next(maxValue);            
+            return _random.Next(maxValue);            
         }
 
         /// <summary>
@@ -467,7 +475,7 @@ namespace Rennonor.Utilities
         /// <returns></returns>
         public static int GetRandomValue(int minValue, int maxValue)
         {
-            return new Random((int)DateTime.Now.Ticks).Next(minValue, maxValue);
+            return _random.Next(minValue, maxValue);
         }
         #endregion
 
@@ -508,7 +516,12 @@ namespace Rennonor.Utilities
             else
             {
                 collect.Set(newkey, value);
-                collect.Remove(oldkey);
+                // NameValueCollection keys ignore case by default, so a new key that differs only
+                // in case names the same entry.
+                if (!string.Equals(oldkey, newkey, StringComparison.OrdinalIgnoreCase))
+                {
+                    collect.Remove(oldkey);
+                }
             }
             return true;
         }
