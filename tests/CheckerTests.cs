@@ -41,7 +41,15 @@ namespace Rennonor.Tests
         {
             Assert.Empty(Check("3.1.5", Reply.Replace("offset=00:00", "offset=-05:30")).ErrorMsgList);
             Assert.EndsWith("Can not include '+' symbol.", Check("3.1.5", Reply.Replace("offset=00:00", "offset=+05:30")).lastErrorMsg);
-            Assert.EndsWith("Invalid offset format.", Check("3.1.5", Reply.Replace("offset=00:00", "offset=later")).lastErrorMsg);
+            Assert.EndsWith("\"offset={later}\":  Invalid offset format.", Check("3.1.5", Reply.Replace("offset=00:00", "offset={later}")).lastErrorMsg);
+        }
+
+        [Fact]
+        public void PlaceholderNamesTakeTheWholeIndexAndAShortName()
+        {
+            Checker_3_1_5 checker = new Checker_3_1_5("3.1.5", 0, new DDeviceInfo { ModelName = "CAM-100", ConfigFile = new DNT() }, null, null);
+            Assert.Equal("in2_out12", Ui.Call(checker, "_replaceHashtagAndDollar", "in$_out#", "in2_out12", "in$_out#"));
+            Assert.Equal(-1, Ui.Call(checker, "_removeDollarFromParamName", "out$", "out"));
         }
 
         [Fact]

@@ -574,7 +574,7 @@ namespace Rennonor.checker
                 int value;
                 // "$" stands for one digit at the same position, e.g. "v$x" matches "v2x", and
                 // both names then lose that character.
-                if (respParam.IndexOf(tmp1) == 0 && DUtil.StrToInt(respParam.Substring(dollarHit, 1), out value))
+                if (respParam.IndexOf(tmp1) == 0 && respParam.Length > dollarHit && DUtil.StrToInt(respParam.Substring(dollarHit, 1), out value))
                 {
                     cmdParam = cmdParam.Remove(dollarHit, 1);
                     respParam = respParam.Remove(dollarHit, 1);
@@ -649,8 +649,8 @@ namespace Rennonor.checker
 
         protected string _replaceHashtagAndDollar(string cmdName, string respName, string replaceCmdName)
         {
-            char hashtagVal = '0';
             char dollarVal = '0';
+            string hashtagVal = "0";
 
             int dollarHit = cmdName.IndexOf("$");
             if (dollarHit >= 0)
@@ -661,12 +661,11 @@ namespace Rennonor.checker
             int hashHit = cmdName.IndexOf("#");
             if (hashHit >= 0)
             {
-                hashtagVal = respName.Substring(hashHit)[0];
+                hashtagVal = respName.Substring(hashHit);
             }
 
-            // Only the first digit after "#" is used, so "#" in replaceCmdName gets one character
-            // even when the index has several digits.
-            return replaceCmdName.Replace('$', dollarVal).Replace('#', hashtagVal);
+            // "#" in replaceCmdName gets the whole index, which may have several digits.
+            return replaceCmdName.Replace('$', dollarVal).Replace("#", hashtagVal);
         }
 
         protected NameValueCollection _transXml2NameValue(XmlDocument xmldoc)

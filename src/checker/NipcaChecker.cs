@@ -779,7 +779,7 @@ namespace Rennonor.checker {
                 value = responseParams[i];
 
                 if (!checkValueOfParam(name, value)){
-                    String errorMsg = String.Format(String.Format("[ERROR] Incorrect parameter value, \"{0}={1}\":  {2}", name, value, NipcaDetailErrorMsg));
+                    String errorMsg = String.Format("[ERROR] Incorrect parameter value, \"{0}={1}\":  {2}", name, value, NipcaDetailErrorMsg);
                     if (!this.readOnly) { _logBoxStatus.addLine(errorMsg); }
                     lastErrorMsg = errorMsg;
                     isOk = false;

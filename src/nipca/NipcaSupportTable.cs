@@ -267,6 +267,9 @@ namespace Rennonor.nipca
         private bool _transAlarmOutAction(string section, ref SupportTable supporttable)
         {
             StringBuilder items = new StringBuilder();
+            // The limitation and support entries of a dropped item are dropped with it.
+            StringBuilder limitations = new StringBuilder();
+            StringBuilder supports = new StringBuilder();
             if (string.Equals(section, "3.5.7"))
             {
                 if (supporttable.response_items_ary == null)
@@ -298,13 +301,15 @@ namespace Rennonor.nipca
                         item = "out$ByIn#";
 
                     items.Append(item + ";");
+                    limitations.Append(supporttable.response_limitation_ary[i] + ";");
+                    supports.Append(supporttable.response_support_ary[i] + ";");
                 }
                 // This trims the trailing ';'. If no item survives, the result is an empty string.
                 if (items.Length > 0)
                     items.Length = items.Length - 1;
-                // Only the joined string is replaced here; the matching support and limitation
-                // entries are not re-indexed to follow the dropped items.
                 supporttable.response_items = items.ToString();
+                supporttable.response_limitation = _trimLastSeparator(limitations);
+                supporttable.response_support = _trimLastSeparator(supports);
             }
             else if (string.Equals(section, "3.5.8"))
             {
@@ -322,12 +327,21 @@ namespace Rennonor.nipca
                         continue;
 
                     items.Append(item + ";");
+                    limitations.Append(supporttable.parameter_limitation_ary[i] + ";");
+                    supports.Append(supporttable.parameter_support_ary[i] + ";");
                 }
                 if (items.Length > 0)
                     items.Length = items.Length - 1;
                 supporttable.parameter_items = items.ToString();
+                supporttable.parameter_limitation = _trimLastSeparator(limitations);
+                supporttable.parameter_support = _trimLastSeparator(supports);
             }
             return true;
+        }
+
+        private static string _trimLastSeparator(StringBuilder list)
+        {
+            return list.Length > 0 ? list.ToString(0, list.Length - 1) : "";
         }
 
         private bool _setSupportTimezone(TimezoneTable timezone)
@@ -335,7 +349,7 @@ namespace Rennonor.nipca
             List<string[]> idzone = new List<string[]>();
             // The row count comes from the id list. The gmt and zone lists need at least as many
             // entries, and a null id list gives no rows to build.
-            for (int i = 0; i < timezone.id_ary.GetLength(0); i++)
+            for (int i = 0; timezone.id_ary != null && i < timezone.id_ary.GetLength(0); i++)
             {
                 // Each row holds the id, the gmt offset and the zone name, in that order.
                 string[] temp = new string[3];

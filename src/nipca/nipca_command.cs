@@ -319,6 +319,8 @@ namespace Rennonor.nipca
             }
             catch (ArgumentException)
             { }
+            catch (NullReferenceException)
+            { }
             return paramsName;
         }
 
@@ -359,6 +361,8 @@ namespace Rennonor.nipca
             }
             catch (ArgumentException)
             { }
+            catch (NullReferenceException)
+            { }
             return paramsName;
         }
 
@@ -397,6 +401,8 @@ namespace Rennonor.nipca
             {
             }
             catch (ArgumentException)
+            { }
+            catch (NullReferenceException)
             { }
             return paramsXpathAliasname;
         }
@@ -446,6 +452,8 @@ namespace Rennonor.nipca
             }
             catch (ArgumentException)
             { }
+            catch (NullReferenceException)
+            { }
             return paramsPair;
         }
 
@@ -485,6 +493,8 @@ namespace Rennonor.nipca
             {
             }
             catch (ArgumentException)
+            { }
+            catch (NullReferenceException)
             { }
             return parameter;
         }
@@ -782,7 +792,7 @@ namespace Rennonor.nipca
             {
                 string orgStr = cmdParam.Substring(0, index);
                 int outInt;
-                if ((suppParam.IndexOf(orgStr) == 0) && DUtil.StrToInt(suppParam.Substring(index, 1), out outInt))
+                if ((suppParam.IndexOf(orgStr) == 0) && suppParam.Length > index && DUtil.StrToInt(suppParam.Substring(index, 1), out outInt))
                 {
                     cmdParam = cmdParam.Remove(index, 1);   // remave cmdStr $ 
                     suppParam = suppParam.Remove(index, 1); // remave suppStr $ index

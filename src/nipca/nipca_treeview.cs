@@ -18,7 +18,10 @@ namespace Rennonor.nipca
                 return false;
 
             XmlDocument xResource = new XmlDocument();
-            xResource.Load(_xmlStream);
+            using (_xmlStream)
+            {
+                xResource.Load(_xmlStream);
+            }
 
             XmlNode XmlRoot;            // 命令列表的root node
             TreeNode tnCgiTreeRoot;     // 命令列表的tree root node
@@ -61,7 +64,7 @@ namespace Rennonor.nipca
                     if(!string.IsNullOrEmpty(xElement.GetAttribute("title")))
                     {
                     inTreeNode.Nodes.Add(new TreeNode(xElement.GetAttribute("title")));
-                    tNode = inTreeNode.Nodes[i];
+                    tNode = inTreeNode.Nodes[inTreeNode.Nodes.Count - 1];
                     // The leading "_" of the element name is dropped, so "_0.3" becomes the
                     // section index "0.3".
                     string value=xElement.Name.Remove(0,1);
