@@ -353,9 +353,9 @@ namespace Rennonor
                     String confirmMsg = "The device returned a HTTP 404 NotFound when verifying the user.\n" +
                                         "Please make sure the device supports this CGI (/users/verify.cgi).";
                     // From NIPCA 1.9.7 on a missing verify CGI is treated as fatal and the connect
-                    // is dropped with no message; older firmware only warns and lets the connect
-                    // go on.
+                    // is dropped; older firmware only warns and lets the connect go on.
                     if (_deviceInfo.NipcaVer >= nipca_manager.NIPCA_1_9_7) {/* 1.09.7以上ならdevice info をnull*/
+                        MessageBox.Show(confirmMsg, "Verify the user failed");
                         _ClearConnectedDeviceInfo();
                         checker_3_1_2.stop();
                         return;

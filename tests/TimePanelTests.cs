@@ -93,6 +93,25 @@ namespace Rennonor.Tests
         }
     
         [Fact]
+        public void ComponentPoolSkipsAMissingControlAndReadsOnAsChecked()
+        {
+            UserControl owner = new UserControl();
+            owner.Controls.Add(new CheckBox { Name = "checkBox_led" });
+            owner.Controls.Add(new RadioButton { Name = "radio_ir" });
+            ComponentPool pool = new ComponentPool(owner, new DDeviceInfo(), "3.1.6");
+            pool.add("date", "comboBox_missing", "ComboBox");
+            pool.add("led", "checkBox_led", "CheckBox", ComponentPool.CHK_ONOFF);
+            pool.add("ir", "radio_ir", "RadioButton", ComponentPool.CHK_ONOFF);
+            pool.setComponentValue(new NameValueCollection { { "date", "2026-12-14" }, { "led", "on" }, { "ir", "on" } });
+            pool.buildAllComboBoxItems(new NameValueCollection { { "date", "1...3" } });
+            pool.buildAllComboBoxItemsFromCommand();
+            NameValueCollection request = pool.getComponentValue(new NameValueCollection());
+            Assert.Equal(new[] { "on", "on" }, new[] { request["led"], request["ir"] });
+            pool.setComponentSupportStatus();
+            Assert.False(owner.Controls["checkBox_led"].Enabled);
+        }
+
+        [Fact]
         public void EditRequestOkSendsTheEditedPairsAndCancelTheOriginal()
         {
             using (CameraStandIn camera = new CameraStandIn())

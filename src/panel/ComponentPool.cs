@@ -68,7 +68,7 @@ namespace Rennonor.panel
                 string objectType = item[2];
                 bool support = _deviceInfo.NipcaCommand.getReqParamSupport(_sectionIndex, paramName);
                 Control[] objects = _owner.Controls.Find(objectname, true);
-                if (objects != null && objects[0] != null)
+                if (objects.Length > 0 && objects[0] != null)
                 {
                     objects[0].Enabled = support;
                     objects[0].Tag = support.ToString();
@@ -91,7 +91,7 @@ namespace Rennonor.panel
                 string objectname = item[1];
                 string objectType = item[2];
                 Control[] objects = _owner.Controls.Find(objectname, true);
-                if (objects != null && objects[0] != null)
+                if (objects.Length > 0 && objects[0] != null)
                 {
                     string value = paramsValue.Get(paramName);
                     if (String.Equals(objectType, "ComboBox"))
@@ -129,7 +129,7 @@ namespace Rennonor.panel
                         RadioButton rtn = (RadioButton)objects[0];
                         if (!string.IsNullOrEmpty(value))
                         {
-                            if (value.Equals("1") || value.Equals("true") || value.Equals("yes"))
+                            if (value.Equals("1") || value.Equals("true") || value.Equals("yes") || value.Equals("on"))
                             {
                                 rtn.Checked = true;
                             }
@@ -144,7 +144,7 @@ namespace Rennonor.panel
                         CheckBox cbe = (CheckBox)objects[0];
                         if (!string.IsNullOrEmpty(value))
                         {
-                            if (value.Equals("1") || value.Equals("true") || value.Equals("yes"))
+                            if (value.Equals("1") || value.Equals("true") || value.Equals("yes") || value.Equals("on"))
                             {
                                 cbe.Checked = true;
                             }
@@ -213,7 +213,7 @@ namespace Rennonor.panel
                 string objectName = item[1];
                 string objectType = item[2];
                 Control[] target = _owner.Controls.Find(objectName, true);
-                if (target != null && target[0] != null)
+                if (target.Length > 0 && target[0] != null)
                 {
                     if (String.Equals(objectType, "ComboBox"))
                     {
@@ -374,7 +374,7 @@ namespace Rennonor.panel
                 string objectname = item[1];
                 string objectType = item[2];                
                 Control[] objects = _owner.Controls.Find(objectname, true);
-                if (objects != null && objects[0] != null)
+                if (objects.Length > 0 && objects[0] != null)
                 {
                     string value = paramsValue.Get(paramName);
                     if (String.Equals(objectType, "ComboBox"))
@@ -404,7 +404,7 @@ namespace Rennonor.panel
                 string objectname = item[1];
                 string objectType = item[2];
                 Control[] objects = _owner.Controls.Find(objectname, true);
-                if (objects != null && objects[0] != null && listParam.IndexOf(paramName) > -1)
+                if (objects.Length > 0 && objects[0] != null && listParam.IndexOf(paramName) > -1)
                 {
                     string dataType = _deviceInfo.NipcaCommand.getReqParamDataType(_sectionIndex, paramName);
                     string limit = _deviceInfo.NipcaCommand.getReqParamLimitation(_sectionIndex, paramName);

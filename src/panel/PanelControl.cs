@@ -80,9 +80,9 @@ namespace Rennonor.panel {
         }
         private void PanelControl_Load(
             System.Object sender, System.EventArgs e) {
-            // This one-shot timer fires 100 ms after Load, on a thread-pool thread. It delays
-            // reading values until the control is shown.
-            this.timer = new System.Timers.Timer(100);
+            // This one-shot timer fires after the startup interval (100 ms unless set), on a
+            // thread-pool thread. It delays reading values until the control is shown.
+            this.timer = new System.Timers.Timer(timer_startup.Interval);
             this.timer.Elapsed += this.startup_tick;
             this.timer.AutoReset = false;
             this.timer.Enabled = true;

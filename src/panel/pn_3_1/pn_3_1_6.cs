@@ -162,10 +162,10 @@ namespace Rennonor.panel.pn_3_1
 
             }
 
-            // Counts as success only if the response text contains the sent hour:minute, year,
-            // month and day. A request that crosses a minute boundary can therefore report failure
-            // even if it worked. The non-short-circuit & evaluates every test.
-            if (str.Contains(stime.ToString("HH:mm")) & str.Contains(stime.ToString("yyyy")) &
+            // Counts as success only if the response text contains the sent hour:minute, or the
+            // one at the reply, and the year, month and day. The non-short-circuit & evaluates
+            // every test.
+            if ((str.Contains(stime.ToString("HH:mm")) | str.Contains(DateTime.Now.ToString("HH:mm"))) & str.Contains(stime.ToString("yyyy")) &
                 str.Contains(stime.ToString("MM")) & str.Contains(stime.ToString("dd")))
             {
                 MessageBox.Show("Success.");
@@ -174,6 +174,7 @@ namespace Rennonor.panel.pn_3_1
             {
                 // 沒有成功，再使用 NTP
                 text_method.Text = "0";
+                chk.stop();
                 valueNV = this._componentPool.getComponentValue();
                 valueNV = EditRequestBeforeSend(sender, valueNV);
                 chk = new Checker_3_1_5(this._sectionIndex, 0, this._deviceInfo, this._logBox, this._logBoxStatus);
@@ -185,7 +186,7 @@ namespace Rennonor.panel.pn_3_1
 
                 }
 
-                if (str.Contains(stime.ToString("HH:mm")) & str.Contains(stime.ToString("yyyy")) &
+                if ((str.Contains(stime.ToString("HH:mm")) | str.Contains(DateTime.Now.ToString("HH:mm"))) & str.Contains(stime.ToString("yyyy")) &
                 str.Contains(stime.ToString("MM")) & str.Contains(stime.ToString("dd")))
                 {
                     MessageBox.Show("Success.");
@@ -199,8 +200,7 @@ namespace Rennonor.panel.pn_3_1
 
             }
 
-            // Only the last checker created is stopped. If the fallback ran, the first checker is
-            // not stopped here.
+            // The first checker was stopped before the fallback, so this stops the last one.
             chk.stop();
         }
 
