@@ -112,20 +112,6 @@ namespace Rennonor.Utilities
                 _webRequest.Credentials = credCache;
             }
 
-            try
-            {
-                _sendReqContent(_url.QueryPart() + "\r\n");
-            }
-            catch (WebException WebEx)
-            {
-                _lastErrorMsg = WebEx.Message;
-                return (int)WebEx.Status;
-            }
-            catch (Exception ex)
-            {
-                _lastErrorMsg = ex.Message;
-                return (int)WebExceptionStatus.UnknownError;
-            }
             return _connect();
         }
 
@@ -156,6 +142,8 @@ namespace Rennonor.Utilities
 
             try
             {
+                // A POST body is sent here, so a host that refuses it gives an error code too.
+                _sendReqContent(_url.QueryPart() + "\r\n");
                 _webResponse = (HttpWebResponse)_webRequest.GetResponse();
                 _lastErrorMsg = _webResponse.StatusCode.ToString();
 

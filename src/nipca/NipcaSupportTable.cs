@@ -304,10 +304,7 @@ namespace Rennonor.nipca
                     limitations.Append(supporttable.response_limitation_ary[i] + ";");
                     supports.Append(supporttable.response_support_ary[i] + ";");
                 }
-                // This trims the trailing ';'. If no item survives, the result is an empty string.
-                if (items.Length > 0)
-                    items.Length = items.Length - 1;
-                supporttable.response_items = items.ToString();
+                supporttable.response_items = _trimLastSeparator(items);
                 supporttable.response_limitation = _trimLastSeparator(limitations);
                 supporttable.response_support = _trimLastSeparator(supports);
             }
@@ -330,15 +327,16 @@ namespace Rennonor.nipca
                     limitations.Append(supporttable.parameter_limitation_ary[i] + ";");
                     supports.Append(supporttable.parameter_support_ary[i] + ";");
                 }
-                if (items.Length > 0)
-                    items.Length = items.Length - 1;
-                supporttable.parameter_items = items.ToString();
+                supporttable.parameter_items = _trimLastSeparator(items);
                 supporttable.parameter_limitation = _trimLastSeparator(limitations);
                 supporttable.parameter_support = _trimLastSeparator(supports);
             }
             return true;
         }
 
+        /// <summary>
+        /// Trims the trailing ';'. If no item survived, the result is an empty string.
+        /// </summary>
         private static string _trimLastSeparator(StringBuilder list)
         {
             return list.Length > 0 ? list.ToString(0, list.Length - 1) : "";
