@@ -2,7 +2,7 @@ using System.Net.NetworkInformation;
 using System.Text;
 
 
-namespace Rennonor.utilities {
+namespace Rennonor.Utilities {
     class DPing {
         public static bool ping(string ipaddress, int timeout = 3) {
             PingOptions op = new PingOptions();
