@@ -64,7 +64,7 @@ namespace Rennonor.Utilities
             _command = OPCODE.DISCOVERY;
             _pVer = pVer;
 
-            int remotePort = 0xF600;
+            int remotePort = (int)LANDAP_PORT.V1;
             DLandapPacket dp = new DLandapPacket();
             dp.hid = 0xFDFD;
             dp.hseq = 0x0000;

@@ -66,7 +66,7 @@ namespace Rennonor.Utilities
             hbodyLen = BitConverter.ToUInt16(dataStream, 20);
             // Only version 3 carries the timestamp. Any other version value is treated as a V1
             // header.
-            if (hpVer == 3)
+            if (hpVer == (ushort)PVER.V3)
             {
                 if (dataStream.Length < DLandapPacket.HeaderLen_V3)
                     throw new ArgumentException("Data stream is too short for the packet header.", "dataStream");
@@ -93,7 +93,7 @@ namespace Rennonor.Utilities
             combine.AddRange(BitConverter.GetBytes(hretCode));
             combine.AddRange(BitConverter.GetBytes(hpVer));
             combine.AddRange(BitConverter.GetBytes(hbodyLen));
-            if (hpVer == 3)
+            if (hpVer == (ushort)PVER.V3)
             {
                 combine.AddRange(htimestamp);
                 dataStreamHeaderLen = DLandapPacket.HeaderLen_V3;

@@ -102,9 +102,9 @@ namespace Rennonor.panel.pn_3_1
                 ttime[0] = "0";
                 ttime[1] = "0";
             }
-            // Always passes 2 regardless of the response, so the date and time pickers are enabled
-            // only if METHOD_MANUAL equals 2.
-            this._enableNTP(2);
+            // Always passes METHOD_MANUAL regardless of the response, so the date and time pickers
+            // are enabled wherever the section supports them.
+            this._enableNTP(Checker_3_1_5.METHOD_MANUAL);
         }
 
 
