@@ -150,18 +150,18 @@ namespace Rennonor.checker {
                 if (!String.Equals(_deviceInfo.NipcaCommand.getRespParamDataType(_nipcaSectionIndex, cmdParam[0]), "XmlNode")){
                     if (doNeedToCheckNotSupportParam(cmdParam[0],cmdParam[1])){
                         for (Int32 i = 0; i < responseParams.Count; i++){
-                            String browerName = responseParams.Keys[i];
-                            String browerValue = responseParams[i];
+                            String name = responseParams.Keys[i];
+                            String value = responseParams[i];
                             
                             String paramName = cmdParam[0];
-                            String paramBrower = browerName;
+                            String paramKey = name;
 
-                            _removeDollarFromParamName(ref paramName, ref paramBrower);
-                            _removeHashtagFromParamName(ref paramName, ref paramBrower);
-                            _removeCodecFromParamName(ref paramName, ref paramBrower);
-                            _removeIndexHashtagFromParamName(ref paramName, ref paramBrower);
+                            _removeDollarFromParamName(ref paramName, ref paramKey);
+                            _removeHashtagFromParamName(ref paramName, ref paramKey);
+                            _removeCodecFromParamName(ref paramName, ref paramKey);
+                            _removeIndexHashtagFromParamName(ref paramName, ref paramKey);
 
-                            if (String.Equals(paramName, paramBrower)) {
+                            if (String.Equals(paramName, paramKey)) {
                                 found = true;
                                 break;
                             }
@@ -469,19 +469,18 @@ namespace Rennonor.checker {
                     }
                 } else if (String.Equals(_dataType, "WeekDay")){
                     if (!String.IsNullOrEmpty(value)){
-                        // Every day in the value must appear in the limitation list. The name
-                        // exceedLimit actually means "found".
+                        // Every day in the value must appear in the limitation list.
                         String[] limits = _limitation.Split(',');
                         String[] values = value.Split(',');
                         foreach(String value2 in values){
-                            Boolean exceedLimit = false;
+                            Boolean found = false;
                             foreach (String limit in limits){
                                 if(String.Equals(value2, limit)){
-                                    exceedLimit = true;
+                                    found = true;
                                     break;
                                 }
                             }
-                            if(!exceedLimit){
+                            if(!found){
                                 IncorrectParams += (index==0 ? name : ", "+name);
                                 index++;
                                 break;
@@ -494,14 +493,14 @@ namespace Rennonor.checker {
                     String[] limits = _limitation.Split(',');
                     String[] values = value.Split(',');
                     foreach(String value2 in values) {
-                        Boolean exceedLimit = false;
+                        Boolean found = false;
                         foreach(String limit in limits) {
                             if(String.Equals(value2, limit)) {
-                                exceedLimit = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if(!exceedLimit) {
+                        if(!found) {
                             IncorrectParams += (index==0 ? name : ", "+name);
                             index++;
                             break;
