@@ -57,8 +57,7 @@ namespace Rennonor.Utilities
                     IPEndPoint localIpEndPoint = new IPEndPoint(address, 0);
                     _clientSocket.Bind(localIpEndPoint);
                 }
-                IPEndPoint ipEndPoint = new IPEndPoint(IPAddress.Broadcast, remotePort);
-                _epServer = (EndPoint)ipEndPoint;
+                _epServer = new IPEndPoint(IPAddress.Broadcast, remotePort);
 
                 _clientSocket.BeginSendTo(data, 0, data.Length, SocketFlags.None, _epServer, new AsyncCallback(SendData), null);
 

@@ -801,7 +801,7 @@ namespace Rennonor.checker {
                         _logBoxStatus.addLine("[PASS]");
                         return true;
                     } else {
-                        String errorMsg = String.Format(String.Format("[ERROR] Incorrect HTTP status code, must return the HTTP code \"498 mydlink activated \",not HTTP {0} {1}\":  {2}", (Int32)statusCode, statusCode.ToString(), NipcaDetailErrorMsg));
+                        String errorMsg = String.Format("[ERROR] Incorrect HTTP status code, must return the HTTP code \"498 mydlink activated \",not HTTP {0} {1}\":  {2}", (Int32)statusCode, statusCode.ToString(), NipcaDetailErrorMsg);
                         if (!this.readOnly) { _logBoxStatus.addLine(errorMsg); }
                         lastErrorMsg = errorMsg;
                         return false;
@@ -810,7 +810,7 @@ namespace Rennonor.checker {
             }
             else if (!checkHttpReturnCode(statusCode))
             {
-                String errorMsg = String.Format(String.Format("[ERROR] Incorrect HTTP status code, \"{0} {1}\":  {2}", (Int32)statusCode, statusCode.ToString(), NipcaDetailErrorMsg));
+                String errorMsg = String.Format("[ERROR] Incorrect HTTP status code, \"{0} {1}\":  {2}", (Int32)statusCode, statusCode.ToString(), NipcaDetailErrorMsg);
                 if (!this.readOnly) { _logBoxStatus.addLine(errorMsg); }
                 lastErrorMsg = errorMsg;
                 return false;

@@ -113,19 +113,19 @@ namespace Rennonor.nipca
                     // root property is ignored.
                     if (string.Equals(prop.Name, "nipca_version"))
                     {
-                        string dev_nipcaver = ((dynamic)prop.Value).ToString();
+                        string dev_nipcaver = prop.Value.ToString();
                         if (!string.Equals(dev_nipcaver, _devinfo.NipcaVersion))
                             return NSTStatus.VER_ERROR;
                     }
                     if (string.Equals(prop.Name, "model"))
                     {
-                        string dev_model = ((dynamic)prop.Value).ToString();
+                        string dev_model = prop.Value.ToString();
                         if (!string.Equals(dev_model, _devinfo.ModelName))
                             return NSTStatus.VER_ERROR;
                     }
                     if (string.Equals(prop.Name, "hardware_version"))
                     {
-                        string dev_hwver = ((dynamic)prop.Value).ToString();
+                        string dev_hwver = prop.Value.ToString();
                         string hw = _devinfo.HwVersion;
                         if (string.IsNullOrEmpty(hw))
                             hw = "A";
@@ -134,7 +134,7 @@ namespace Rennonor.nipca
                     }
                     if (string.Equals(prop.Name, "firmware_version"))
                     {
-                        string dev_fwver = ((dynamic)prop.Value).ToString();
+                        string dev_fwver = prop.Value.ToString();
                         if (!string.Equals(dev_fwver, _devinfo.FwVersion))
                             return NSTStatus.VER_ERROR;
                     }
