@@ -82,7 +82,7 @@ namespace Rennonor
         /// deviceInfo is ignored, so this is harmless before the first connect. The two flags are
         /// not read here.
         /// </summary>
-        private void _UpdateDeviceInfo(ref DDeviceInfo deviceInfo, bool loadSuppotTalbe = true, bool showMessageBox = true)
+        private void _UpdateDeviceInfo(ref DDeviceInfo deviceInfo, bool loadSupportTable = true, bool showMessageBox = true)
         {
             if (deviceInfo == null) {
                 return;
@@ -219,9 +219,6 @@ namespace Rennonor
         {
             _ClearConnectedDeviceInfo();
             _deviceInfo = _CreateDeviceInfo();
-            
-            // "http://"を付けないとIEでページにジャンプしなかった。
-            String url = $"{switchHTTP.Text}://{textBox_host.Text}";
             
             // Forces TLS 1.2 process-wide for every later request, not just this connect.
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
@@ -413,8 +410,8 @@ namespace Rennonor
             _logBoxManualStatus.clear();
 
             //nipca 3.1.6 Set Date and time?
-            PanelControl Package_2 = PanelManager.getPanel("3.1.6", "Set System Date and Time", _deviceInfo, _logBoxManualLog, _logBoxManualStatus);
-            _SetupNewPanel(Package_2);
+            PanelControl panel_3_1_6 = PanelManager.getPanel("3.1.6", "Set System Date and Time", _deviceInfo, _logBoxManualLog, _logBoxManualStatus);
+            _SetupNewPanel(panel_3_1_6);
             
             // Host, port and credentials are saved only after the whole connect sequence
             // succeeded; every early return skips this.

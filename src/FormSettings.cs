@@ -13,7 +13,7 @@ namespace Rennonor
         {
             InitializeComponent();
 
-            _locadSettings();
+            _loadSettings();
         }
 
         private void bt_exit_Click(object sender, EventArgs e)
@@ -23,12 +23,12 @@ namespace Rennonor
 
         private void bt_ok_Click(object sender, EventArgs e)
         {
-            _saveSettiings();
+            _saveSettings();
 
             Close();
         }
 
-        private void _locadSettings()
+        private void _loadSettings()
         {
             dnt = new DNT();
 
@@ -39,7 +39,7 @@ namespace Rennonor
             checkBox_dcsauth.Checked = dnt.HttpAuthDcs;
         }
 
-        private void _saveSettiings()
+        private void _saveSettings()
         {
             if (dnt == null)
             {
