@@ -51,20 +51,20 @@ namespace Rennonor.Utilities.HttpResource
             {
                 case HttpResponseParseStep.STATUS:
                     _responseBuffer.Append(_bufferEncoding.GetString(data, offset, size));
-                    string tempResp_1 = _responseBuffer.ToString();
-                    int idx_1 = tempResp_1.IndexOf("\r\n");
-                    if (idx_1 >= 0)
+                    string buffered = _responseBuffer.ToString();
+                    int lineEnd = buffered.IndexOf("\r\n");
+                    if (lineEnd >= 0)
                     {
-                        HttpStatusText = tempResp_1.Substring(0, idx_1);
-                        string[] request = HttpStatusText.Split(' ');
+                        HttpStatusText = buffered.Substring(0, lineEnd);
+                        string[] statusParts = HttpStatusText.Split(' ');
                         int temp = -1;
-                        DUtil.StrToInt(request[1], out temp);
+                        DUtil.StrToInt(statusParts[1], out temp);
                         HttpStatusCode = (HttpStatusCode) temp;
-                        _responseBuffer.Remove(0, idx_1 + 2);
+                        _responseBuffer.Remove(0, lineEnd + 2);
                         _responseParseStep = HttpResponseParseStep.HEADER;
 
-                        tempResp_1 = _responseBuffer.ToString();
-                        if (!string.IsNullOrEmpty(tempResp_1))
+                        buffered = _responseBuffer.ToString();
+                        if (!string.IsNullOrEmpty(buffered))
                         {
                             ParseResponse(data, 0, 0);
                         }
