@@ -237,7 +237,7 @@ namespace Rennonor
             this.bt_openweb.TabIndex = 12;
             this.bt_openweb.Text = "Open Device Web";
             this.bt_openweb.UseVisualStyleBackColor = true;
-            this.bt_openweb.Click += new System.EventHandler(this.bt_openweb_Click_1);
+            this.bt_openweb.Click += new System.EventHandler(this.bt_openweb_Click);
             // 
             // switchHTTP
             // 

@@ -440,7 +440,7 @@ namespace Rennonor
             _ClearConnectedDeviceInfo();
         }
         
-        private void bt_openweb_Click_1(object sender, EventArgs e)
+        private void bt_openweb_Click(object sender, EventArgs e)
         {
             if(_deviceInfo == null) { MessageBox.Show("Please connect to device first."); return; }
             // Always opens plain http on the connected port, whatever the scheme switch shows.
