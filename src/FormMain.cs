@@ -24,7 +24,6 @@ namespace Rennonor
         private LogTextBox       _logBoxManualStatus;
         private LogTextBox       _logBoxAutoLog_output;
         private LogTextBox       _logBoxAutoLog_details;
-        private LogTextBox       _logF;
         private DDeviceInfo      _deviceInfo;
         private DDiscoveryPacket _discoveryPacket;
         

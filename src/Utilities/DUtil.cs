@@ -121,7 +121,6 @@ namespace Rennonor.Utilities
             }
 
             char[] CRLF1 = { '\r', '\n', '\0' };
-            char[] seperators = { '=' };
             string[] nameAndValue_ = paramsStr.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
             for (int i = 0; i < nameAndValue_.Length; i++)

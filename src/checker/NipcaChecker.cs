@@ -821,7 +821,7 @@ namespace Rennonor.checker {
         /// Every check runs, even after one has failed, so all errors are logged in one pass.
         /// result collects them with &amp;=.
         /// </summary>
-        new public Boolean checkResponse(){
+        public Boolean checkResponse(){
             var cmdParams = _deviceInfo.NipcaCommand.getRespParamsNameAndAliasname(_nipcaSectionIndex);
             Boolean result = true;
 
