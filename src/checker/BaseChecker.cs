@@ -336,9 +336,8 @@ namespace Rennonor.checker
                         }
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    string tmp = e.Message;
                 }
             }
             else
